@@ -236,6 +236,15 @@ namespace MKFlexgrid
 			return this.lstItems[index].Items.Count;
 		}
 
+		public enum AlignmentConstants
+		{
+			Left
+		}
+		public void Alignment(int index,AlignmentConstants align)
+		{
+			if(align==AlignmentConstants.Left)
+				this.ColAlignLeft(index);
+		}
 		public void ColAlignLeft(int index)
 		{
 			if(this.flxGrid.RightToLeft)
@@ -292,12 +301,14 @@ namespace MKFlexgrid
 		private void AddControls(int cNumber)
 		{
 			// One slot per column plus one, so index 0 through cNumber is valid. Only slots 1 to
-			// cNumber are set up and added to the control by AddCombo.
+			// cNumber are set up and added to the control by AddCombo. Every slot starts hidden, so
+			// SetCellValue finds no open list in column 0.
 			this.lstItems=new ComboBox[cNumber+1];
 			this.CellCombo=new bool[cNumber+1];
 			for(int i=0; i<cNumber+1; ++i)
 			{
 				this.lstItems[i]=new  System.Windows.Forms.ComboBox();
+				this.lstItems[i].Visible=false;
 			}		
 		}
 		private void AddCombo()
@@ -364,9 +375,9 @@ namespace MKFlexgrid
 			this.txtCell.Visible=true;
 			this.txtCell.BringToFront();
 			this.txtCell.Focus();
+			this.txtCell.Text=this.AnyData;
 			this.txtCell.SelectionStart=0;
 			this.txtCell.SelectionLength=this.txtCell.Text.Length;
-			this.txtCell.Text=this.AnyData;
 		}
 		private void DataFromList()
 		{

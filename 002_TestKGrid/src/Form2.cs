@@ -263,7 +263,8 @@ namespace TestKGrid
 		private void btnReadAll_Click(object sender, System.EventArgs e)
 		{
 			// Row 0 is skipped as the header row. If only that row remains, nothing is listed.
-			// Entries are appended, so earlier readings stay in the list.
+			// The list is cleared first, so it shows the grid as it is now.
+			lstAllData.Items.Clear();
 			for (int r=1; r<mkGrid1.AllRows; r++)
 			{
 				for (int c=0; c<mkGrid1.AllCols; c++)

@@ -261,8 +261,9 @@ namespace TestKGrid
 
 		private void btnReadAll_Click(object sender, System.EventArgs e)
 		{
-			// Row 0 is skipped as the header row. Entries are appended on each click, so earlier
-			// readings stay in the list.
+			// Row 0 is skipped as the header row. The list is cleared on each click, so it shows
+			// the grid as it is now.
+			lstAllData.Items.Clear();
 			for (int r=1; r<mkGrid1.AllRows; r++)
 			{
 				for (int c=0; c<mkGrid1.AllCols; c++)
