@@ -197,6 +197,7 @@ namespace TestKGrid.Tests
 			Assert.IsTrue(english);
 			Assert.IsInstanceOf<Form2>(shown[0]);
 			Assert.IsInstanceOf<Form3>(shown[1]);
+			Assert.IsTrue(shown[0].IsDisposed && shown[1].IsDisposed,"a closed dialog was not disposed");
 			Assert.IsFalse(forced,"Quit left Form1 open");
 		}
 

@@ -154,11 +154,13 @@ namespace TestKGrid
 				// ShowDialog blocks until the dialog closes, and Form1 stays open beneath it.
 				Form2 f2 = new Form2();
 				f2.ShowDialog();
+				f2.Dispose();
 			}
 			else
 			{
 				Form3 f3 = new Form3();
 				f3.ShowDialog();
+				f3.Dispose();
 			}
 		}
 	}
