@@ -184,7 +184,7 @@ namespace TestKGrid
 			this.MaximizeBox = false;
 			this.Name = "Form2";
 			this.Text = "Form2 : English language";
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Load += new System.EventHandler(this.Form2_Load);
 			this.ResumeLayout(false);
 
 		}
@@ -215,7 +215,7 @@ namespace TestKGrid
 			mkGrid1.ComboAddItem(3, "Rome");
 		}
 
-		private void Form1_Load(object sender, System.EventArgs e)
+		private void Form2_Load(object sender, System.EventArgs e)
 		{
 			// Columns 2 and 3 are Country and City. FillCombo fills the lists for these same
 			// indices.
