@@ -286,8 +286,7 @@ namespace MKFlexgrid
 		{
 			// The grid measures in twips, 15 per pixel, so the width is given in pixels and
 			// converted here, e.g. 72 px becomes 1080 twips.
-			int x=(colWidth*15);
-			this.flxGrid.set_ColWidth(index,x);
+			this.flxGrid.set_ColWidth(index,colWidth*15);
 		}
 		public string getCellText(int row,int col)
 		{
@@ -462,8 +461,7 @@ namespace MKFlexgrid
 			int currRow=this.flxGrid.RowSel;
 			this.LastCol=this.flxGrid.ColSel;
 			this.AnyData=this.flxGrid.get_TextMatrix(currRow,this.LastCol);
-			int Key=e.keyCode; 
-			if(Key==13)
+			if(e.keyCode==(short)Keys.Enter)
 			{
 				this.AnyData =this.flxGrid.Text;
 				if(this.CellCombo[this.flxGrid.Col])
@@ -501,23 +499,21 @@ namespace MKFlexgrid
 		}
 		private void txtCell_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			int KeyCode=(int)e.KeyCode;
-			switch(KeyCode)
+			switch(e.KeyCode)
 			{
-				// 13 is Enter. Moving focus to the grid fires Leave, which commits the text.
-				case 13:
+				// Moving focus to the grid fires Leave, which commits the text.
+				case Keys.Enter:
 					this.flxGrid.Focus();
 					break;
-				// 27 is Escape. The box is hidden before focus moves, so SetCellValue finds no
-				// open editor and the cell keeps its old text.
-				case 27:
+				// The box is hidden before focus moves, so SetCellValue finds no open editor and
+				// the cell keeps its old text.
+				case Keys.Escape:
 					this.txtCell.Visible=false;
 					this.flxGrid.Focus();
 					break;
-				// 38 and 40 are the Up and Down arrows. DoEvents lets the Leave commit finish
-				// before the row changes, and the bounds checks keep the row off the header and
-				// inside the last row.
-				case 38:
+				// DoEvents lets the Leave commit finish before the row changes, and the bounds
+				// checks keep the row off the header and inside the last row.
+				case Keys.Up:
 					this.flxGrid.Focus();
 					Application.DoEvents();
 					if(this.flxGrid.Row <= this.flxGrid.FixedRows)
@@ -528,7 +524,7 @@ namespace MKFlexgrid
 					this.flxGrid.Row = (this.flxGrid.Row)-1;
 					this.bDoNotEdit=false;
 					break;
-				case 40: 
+				case Keys.Down:
 					this.flxGrid.Focus();
 					Application.DoEvents();
 					if(this.flxGrid.Row >= this.flxGrid.Rows-1)
@@ -537,20 +533,19 @@ namespace MKFlexgrid
 					this.flxGrid.Row = (this.flxGrid.Row)+1;
 					this.bDoNotEdit=false;
 					break;
-				case 39: break;
+				case Keys.Right: break;
 			}	
 		}
 		private void Combo_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			int KeyCode=(int)e.KeyCode;
-			switch(KeyCode)
+			switch(e.KeyCode)
 			{
-				case 13:
+				case Keys.Enter:
 					this.flxGrid.Text =this.lstItems[this.LastCol].Text;
 					this.lstItems[this.LastCol].Visible=false;
 					break;
 				// Escape restores the text saved before editing, dropping the choice.
-				case 27:
+				case Keys.Escape:
 					this.lstItems[this.LastCol].Visible=false;
 					this.flxGrid.Focus();
 					this.flxGrid.Text =this.AnyData;
