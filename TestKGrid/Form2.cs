@@ -39,9 +39,9 @@ namespace TestKGrid
 			mkGrid1.ColWidth(2, 110);
 			mkGrid1.ColWidth(3, 110);
 			mkGrid1.ColWidth(4, 100);
-			// One call per column index. Keep the bound equal to AllCols.
-			for (int r=0; r<5; r++)
-				mkGrid1.FixedAlignCenter(r);
+			// One call per column index.
+			for (int c=0; c<mkGrid1.AllCols; c++)
+				mkGrid1.FixedAlignCenter(c);
 		}
 
 		/// <summary>

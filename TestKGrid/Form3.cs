@@ -40,8 +40,8 @@ namespace TestKGrid
 			mkGrid1.ColWidth(3, 150);
 			mkGrid1.ColWidth(4, 50);
 			// One call per column index, 0 to 4, to match AllCols of 5.
-			for (int r=0; r<5; r++)
-				mkGrid1.FixedAlignCenter(r);
+			for (int c=0; c<mkGrid1.AllCols; c++)
+				mkGrid1.FixedAlignCenter(c);
 		}
 
 		/// <summary>
